@@ -527,9 +527,10 @@ public class HUDScript : MonoBehaviour
 			PlayerPrefs.SetInt ("cGame", addi.counterGameover);
 
 			// A stage with no stored score is marked 4 (cleared without stars) when skipped.
+			// Saved at once: a doSave would only be carried out after the next stage has set its own key.
 			if (oldScore == 0) {
 				LevelScores.starScore = 4;
-				LevelScores.doSave = true;
+				PlayerPrefs.SetInt (LevelScores.curSta, LevelScores.starScore);
 			}
 			if(!beRandomWorld)
 			{
@@ -634,7 +635,9 @@ public class HUDScript : MonoBehaviour
 			audi.Play ();
 		}
 		pHP.Respawn ();
+		gameOver = false;
 		goScreen.SetActive (false);
+		controlButtons.SetActive (true);
 	}
 
 	public void BUT_Retry()

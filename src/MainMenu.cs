@@ -476,8 +476,8 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Every branch sets canBack again at its end; on the title screen (0 or 1) no branch runs, so
-    /// canBack stays false after a press there.
+    /// canBack is set again once the transition has ended, whichever branch ran; on the title
+    /// screen (0 or 1) no branch runs and it is set again at once.
     /// </summary>
     IEnumerator ButBack()
     {
@@ -544,6 +544,7 @@ public class MainMenu : MonoBehaviour
             currentPosition = 2;
             anim.SetTrigger("WSelI");
         }
+        canBack = true;
     }
 
     public void UnlockW2()
@@ -984,12 +985,24 @@ public class MainMenu : MonoBehaviour
 
     public void Sound()
     {
-        
+        if (GameMaster.isSoundOn == 0)
+        {
+            audi.clip = buttonsound;
+            audi.Play();
+        }
+        GameMaster.isSoundOn = GameMaster.isSoundOn == 0 ? 1 : 0;
+        PlayerPrefs.SetInt("Sound", GameMaster.isSoundOn);
     }
 
     public void Music()
     {
-         
+        if (GameMaster.isSoundOn == 0)
+        {
+            audi.clip = buttonsound;
+            audi.Play();
+        }
+        GameMaster.isMusicOn = GameMaster.isMusicOn == 0 ? 1 : 0;
+        PlayerPrefs.SetInt("Music", GameMaster.isMusicOn);
     }
 
     public void Exit()
