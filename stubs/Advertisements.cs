@@ -18,8 +18,8 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool ready;
-        public static ShowResult result;
+        public static bool ready = true;
+        public static ShowResult result = ShowResult.Finished;
 
         public static bool IsReady(string placementId) => ready;
 

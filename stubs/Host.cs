@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float frameTime = 1f / 60f;
+        const float frameTime = 1f / 60f;
         const double fixedStep = 0.02;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
