@@ -358,9 +358,11 @@ public class HUDScript : MonoBehaviour
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");
+			canPressRewButton = true;
 			break;
 		case ShowResult.Failed:
 			Debug.LogError ("The ad failed to be shown.");
+			canPressRewButton = true;
 			break;
 		}
 	}
@@ -472,9 +474,11 @@ public class HUDScript : MonoBehaviour
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");
+			canPressRewButton = true;
 			break;
 		case ShowResult.Failed:
 			Debug.LogError ("The ad failed to be shown.");
+			canPressRewButton = true;
 			break;
 		}
 	}

@@ -61,9 +61,10 @@ public class InstableBlock : MonoBehaviour
 
     	yield return new WaitForSeconds (spawnTime);
 
-    	// The block goes kinematic again before it is moved back, so physics cannot drag it away
-    	// from origPos.
+    	// The block goes kinematic again and loses its fall speed before it is moved back, so physics
+    	// cannot drag it away from origPos.
     	GetComponent<Rigidbody2D> ().isKinematic = true;
+    	GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 
     	transform.position = origPos;
 

@@ -44,10 +44,12 @@ public class LevelGenerator : MonoBehaviour
         Invoke ("PopulateGeoOne", 0.1f);
         Invoke ("PopulateGeoTwo", 0.1f);
 
-        // The lists are rebuilt on each enable because pooled pieces come back with different
-        // geometry.
+        // The lists and their counters are rebuilt on each enable because pooled pieces come back
+        // with different geometry.
         possibleSpanws = new List<Transform> ();
         possibleBSpawns = new List<Transform> ();
+        cSpawnNr = 0;
+        bSpawnNr = 0;
 
 
         Invoke ("SpawnNext", 0.2f);

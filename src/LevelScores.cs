@@ -36,9 +36,9 @@ public class LevelScores : MonoBehaviour
 
 	void SaveStage()
 	{
-		// A higher or equal score replaces the stored one. A stored 4 (cleared, no stars) is
-		// replaced by any score, including 0.
-		if (starScore >= curStaScore) {
+		// A higher or equal score replaces the stored one, but a 4 (cleared, no stars) replaces
+		// only a 0. A stored 4 is replaced by any score, including 0.
+		if (starScore >= curStaScore && (starScore != 4 || curStaScore == 0)) {
 			PlayerPrefs.SetInt (curSta, starScore);
 			Debug.Log ("Saved score: " + starScore + " to " + curSta);
 		} else if (curStaScore == 4) {

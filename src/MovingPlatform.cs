@@ -26,8 +26,6 @@ public class MovingPlatform : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        float Step = speed * Time.deltaTime;
-
         // An untriggered platform always moves; a triggered one moves only while the player is on
         // it.
         if(!playerTriggered)
@@ -42,6 +40,8 @@ public class MovingPlatform : MonoBehaviour {
         {
             speed = 0;
         }
+
+        float Step = speed * Time.deltaTime;
 
         // An exact position match works because MoveTowards lands exactly on the target once a
         // step reaches it.

@@ -32,6 +32,17 @@ public class LevelTests : GameTest
         Assert.All(coins, c => Assert.Contains(c, coinSpots));
         Vector3[] blockSpots = pieces.SelectMany(p => p.blockSpawns).Where(s => s.gameObject.activeInHierarchy).Select(s => s.position).ToArray();
         Assert.Equal(blockSpots.OrderBy(b => b.x), floor.conBlocks.Where(b => b.activeSelf).Select(b => b.transform.position).OrderBy(b => b.x));
+
+        // A piece that the pool hands out again fills its spawn points again.
+        foreach (GameObject item in floor.conCoins.Concat(floor.conBlocks))
+        {
+            item.SetActive(false);
+        }
+        first.gameObject.SetActive(false);
+        first.gameObject.SetActive(true);
+        Host.Run(1.5f);
+        Assert.All(first.possibleSpanws, s => Assert.Contains(floor.conCoins, c => c.activeSelf && c.transform.position == s.position));
+        Assert.All(first.possibleBSpawns, s => Assert.Contains(floor.conBlocks, b => b.activeSelf && b.transform.position == s.position));
     }
 
     [Fact]
@@ -173,6 +184,7 @@ public class LevelTests : GameTest
         Host.Run(0.5f);
         Assert.False(body.isKinematic);
         block.transform.position = new Vector3(0f, -6f, 0f);
+        body.velocity = new Vector2(0f, -9f);
         player.position = new Vector3(5f, 0f, 0f);
         Host.Run(0.5f);
         Assert.False(block.boxi.enabled);
@@ -180,6 +192,7 @@ public class LevelTests : GameTest
         Host.Run(2.5f);
         Assert.Equal(new Vector3(0f, -1f, 0f), block.transform.position);
         Assert.True(body.isKinematic);
+        Assert.Equal(Vector2.zero, body.velocity);
         Assert.True(block.boxi.enabled);
         player.position = new Vector3(0f, 0f, 0f);
         Host.Run(0.2f);

@@ -2,6 +2,7 @@ using System.Globalization;
 using CBAds;
 using Store;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class StageTests : GameTest
@@ -105,6 +106,11 @@ public class StageTests : GameTest
         Host.Run(5f);
         Assert.Equal(2, PlayerPrefs.GetInt("stage2"));
 
+        hud = Stage(2);
+        hud.stageClear = true;
+        Host.Run(5f);
+        Assert.Equal(2, PlayerPrefs.GetInt("stage2"));
+
         hud = Stage(3);
         hud.stageClear = true;
         Host.Run(5f);
@@ -193,6 +199,11 @@ public class StageTests : GameTest
         Host.Frame();
         hud = Find<HUDScript>();
         hud.deathCounter = 2;
+        Advertisement.result = ShowResult.Skipped;
+        hud.StageSkipVideo();
+        Host.Run(0.5f);
+        Assert.Equal(3, Scene);
+        Advertisement.result = ShowResult.Finished;
         hud.StageSkipVideo();
         Host.Run(0.5f);
         Assert.Equal(4, Scene);
@@ -204,9 +215,20 @@ public class StageTests : GameTest
     {
         HUDScript hud = Stage(2);
         hud.RewardCoinsVideo();
-        Host.Run(1f);
+        Host.Run(2f);
         Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
         Assert.Equal("200", hud.bonusText.text);
+
+        // The other network's video is used up; a skipped Unity Ads video gives nothing, but the
+        // button works again.
+        Advertisement.result = ShowResult.Skipped;
+        hud.RewardCoinsVideo();
+        Host.Run(2f);
+        Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
+        Advertisement.result = ShowResult.Finished;
+        hud.RewardCoinsVideo();
+        Host.Run(2f);
+        Assert.Equal(400, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]
